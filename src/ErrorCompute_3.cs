@@ -524,9 +524,7 @@ public class ErrorCompute_3 : MonoBehaviour {
         {
             string str = "";
             str = inputNum.text + s;
-            // This limit checks inputUp, which is the fraction numerator buffer, not the length of
-            // the plain answer.
-            if (inputUp.Length < 9)
+            if (str.Length < 9)
             {
                 inputNum.text = str;
                 resultNum.text = str;

@@ -340,7 +340,7 @@ public class ErrorCompute_5 : MonoBehaviour
     private void TheDataProcessing(string s)
     {
         string d = inputNum.text + s;
-        if (d.Length < 5)
+        if (d.Length < 10)
         {
             inputNum.text = d;
             questionText.text = leftQues + d + rightQues;

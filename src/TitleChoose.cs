@@ -522,7 +522,7 @@ public class TitleChoose : MonoBehaviour
         {
             for (int i = 0; i < toggleNum.Length; i++)
             {
-                if (Utils.topicTitleIndex.Equals(7) || Utils.topicTitleIndex.Equals(12) || Utils.topicTitleIndex.Equals(22) || Utils.topicTitleIndex.Equals(64))
+                if (Utils.topicTitleIndex.Equals(7) || Utils.topicTitleIndex.Equals(12) || Utils.topicTitleIndex.Equals(22) || Utils.topicTitleIndex.Equals(51) || Utils.topicTitleIndex.Equals(64))
                 {
                     toggleNum[i].GetComponentInChildren<Text>().text = danYuanNum_oc[i] + "";
                 }

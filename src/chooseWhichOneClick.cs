@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 章节选择列表 (Prefabs/chooseBG): 当前题型的每个章节一个按钮
+/// </summary>
+public class chooseWhichOneClick : MonoBehaviour
+{
+    public void NewTitle()
+    {
+        string type = "volume";
+        if (Utils.myCalTye == MyCalculationType.Written)
+        {
+            type = "written";
+        }
+        else if (Utils.myCalTye == MyCalculationType.Conversion)
+        {
+            type = "unitConversion";
+        }
+        int unitCount = LocaleManager.getLiteral(type + "Text").Split('|').Length;
+        for (int unit = 0; unit < unitCount; unit++)
+        {
+            string[] titles = LocaleManager.getLiteral(type + "Text_" + unit).Split('|');
+            string[] exs = LocaleManager.getLiteral(type + "EX_" + unit).Split('|');
+            for (int i = 0; i < titles.Length; i++)
+            {
+                int index = unit * 10 + i;
+                string title = titles[i];
+                string ex = exs[i];
+                GameObject item = new GameObject("chapter_" + index);
+                item.transform.SetParent(transform, false);
+                item.AddComponent<Text>().text = title;
+                item.AddComponent<Button>().onClick.AddListener(() => ChooseTitle(index, title, ex));
+            }
+        }
+    }
+
+    //选中章节, 回到标题界面
+    private void ChooseTitle(int index, string title, string ex)
+    {
+        Utils.topicTitle = title;
+        Utils.topicTitleEx = ex;
+        Utils.topicTitleIndex = index;
+        GameObject.Find("titlePanel").GetComponent<TitleChoose>().RefreshVolumeChoose();
+        Destroy(gameObject);
+    }
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// 强化练习的章节列表 (Prefabs/billingchooseBg); 未购买的章节显示购买提示
@@ -14,22 +13,7 @@ public class PowerChooseWhichOne : MonoBehaviour
 
     public void NewTitle()
     {
-        int unitCount = LocaleManager.getLiteral("powerEnhancedText").Split('|').Length;
-        for (int unit = 0; unit < unitCount; unit++)
-        {
-            string[] titles = LocaleManager.getLiteral("powerEnhancedText_" + unit).Split('|');
-            string[] exs = LocaleManager.getLiteral("powerEnhancedEX_" + unit).Split('|');
-            for (int i = 0; i < titles.Length; i++)
-            {
-                int index = unit * 10 + i;
-                string title = titles[i];
-                string ex = exs[i];
-                GameObject item = new GameObject("chapter_" + index);
-                item.transform.SetParent(transform, false);
-                item.AddComponent<Text>().text = title;
-                item.AddComponent<Button>().onClick.AddListener(() => ChooseTitle(index, title, ex));
-            }
-        }
+        chooseWhichOneClick.ListChapters(transform, "powerEnhanced", ChooseTitle);
     }
 
     private void ChooseTitle(int index, string title, string ex)

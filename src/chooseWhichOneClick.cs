@@ -17,6 +17,14 @@ public class chooseWhichOneClick : MonoBehaviour
         {
             type = "unitConversion";
         }
+        ListChapters(transform, type, ChooseTitle);
+    }
+
+    /// <summary>
+    /// 列出题型 type 的每个章节 (一个带文字和按钮的子物体, 名字 chapter_索引), 点击时交给 choose
+    /// </summary>
+    public static void ListChapters(Transform list, string type, System.Action<int, string, string> choose)
+    {
         int unitCount = LocaleManager.getLiteral(type + "Text").Split('|').Length;
         for (int unit = 0; unit < unitCount; unit++)
         {
@@ -28,9 +36,9 @@ public class chooseWhichOneClick : MonoBehaviour
                 string title = titles[i];
                 string ex = exs[i];
                 GameObject item = new GameObject("chapter_" + index);
-                item.transform.SetParent(transform, false);
+                item.transform.SetParent(list, false);
                 item.AddComponent<Text>().text = title;
-                item.AddComponent<Button>().onClick.AddListener(() => ChooseTitle(index, title, ex));
+                item.AddComponent<Button>().onClick.AddListener(() => choose(index, title, ex));
             }
         }
     }

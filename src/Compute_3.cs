@@ -360,6 +360,7 @@ public class Compute_3 : MonoBehaviour
         }
         else
         {     
+            isFraction = false;
             fraction.SetActive(false);
         }
     }
@@ -457,6 +458,8 @@ public class Compute_3 : MonoBehaviour
     #region OtherButtons
     public void SkipQuestion()
     {
+        // No skip during the 0.5 s feedback delay: the problem is already recorded.
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
         // Skips use "||" with an empty answer field, so they keep the same field count as answered
         // records.
@@ -501,17 +504,17 @@ public class Compute_3 : MonoBehaviour
         if (isFraction)
         {
             // s is the compare form; s2, with newlines, is the stacked display form stored in the
-            // record.
+            // record. Both slots must hold digits, not empty or the cursor.
             s = upText.text + "—" + downText.text;
             string s2 = upText.text + "\n—\n" + downText.text;
-            if (s!="" && isConfirmBtn)
+            if (upText.text.Trim('_') != "" && downText.text.Trim('_') != "" && isConfirmBtn)
             {
                 ComputeNum(s, s2);
                 Invoke("NextQuestion", 0.5f);
                 isConfirmBtn = false;
+                // Fraction mode is cleared here; GetButtunInfo sets it again for the next problem.
+                isFraction = false;
             }
-            // Fraction mode is cleared here; GetButtunInfo sets it again for the next problem.
-            isFraction = false;
         }
         else
         {
@@ -713,8 +716,7 @@ public class Compute_3 : MonoBehaviour
         Utils.topicList = topicList;
         Utils.boolList = boolList;
         Utils.isBilling = false;
-        // Seconds are not zero-padded here, unlike the on-screen clock.
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
 
         PracticeRecordData data = new PracticeRecordData();
         data.practiceTitleIndex = Utils.topicTitleIndex;
@@ -722,7 +724,7 @@ public class Compute_3 : MonoBehaviour
         data.practiceTitleEX = Utils.topicTitleEx;
         data.rightNum = correctNum;
         data.errorNum = wrongNum;
-        data.practiceUseTime = minute + ":" + second;
+        data.practiceUseTime = minute + ":" + second.ToString("00");
         data.practiceTime = System.DateTime.Now.Month + "月" + System.DateTime.Now.Day + "日";
         data.practiceRecordList = topicList;
         data.practiceBoolList = boolList;

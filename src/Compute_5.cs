@@ -334,6 +334,8 @@ public class Compute_5 : MonoBehaviour
     /// </summary>
     public void SkipQuestion()
     {
+        // 确定后的0.5秒内不能跳过: 此题已经记录
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
         topicList.Add(leftQues + "||" + rightQues + "|" + resultData);
         Debug.Log(leftQues + "||" + rightQues + "|" + resultData);
@@ -507,14 +509,14 @@ public class Compute_5 : MonoBehaviour
         Utils.topicList = topicList;
         Utils.boolList = boolList;
         Utils.isBilling = false;
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
         PracticeRecordData practiceRecordData = new PracticeRecordData();
         practiceRecordData.practiceTitleIndex = Utils.topicTitleIndex;
         practiceRecordData.practiceTitleName = Utils.topicTitle;
         practiceRecordData.practiceTitleEX = Utils.topicTitleEx;
         practiceRecordData.rightNum = correctNum;
         practiceRecordData.errorNum = wrongNum;
-        practiceRecordData.practiceUseTime = minute + ":" + second;
+        practiceRecordData.practiceUseTime = minute + ":" + second.ToString("00");
         practiceRecordData.practiceTime = System.DateTime.Now.Month + "月" + System.DateTime.Now.Day + "日";
         practiceRecordData.practiceRecordList = topicList;
         practiceRecordData.practiceBoolList = boolList;

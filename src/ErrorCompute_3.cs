@@ -167,6 +167,12 @@ public class ErrorCompute_3 : MonoBehaviour {
     }
     private void ErrorUnitCompute()
     {
+        // 跳过已做完 (改对后变空) 的列表, 回到还有错题的一项
+        while (textIndex >= Utils.SelectedDataList[listIndex].errorRecordList.Count && Utils.SelectedDataList.Exists(d => d.errorRecordList.Count > 0))
+        {
+            listIndex = (listIndex + 1) % Utils.SelectedDataList.Count;
+            textIndex = 0;
+        }
         if (Utils.SelectedDataList[listIndex].errorRecordList.Count > 0)
         {
             // Records are "|"-separated: the left operand is the first field, and the right
@@ -204,14 +210,14 @@ public class ErrorCompute_3 : MonoBehaviour {
             s = upText.text + "—" + downText.text;
             string t = upText.text + "\n—\n" + downText.text;
             // isConfirmBtn stays false until NextWrongQuestion resets it, which blocks repeated
-            // clicks during the 0.5 s delay.
-            if (s!="" && isConfirmBtn)
+            // clicks during the 0.5 s delay. Both slots must hold digits, not empty or the cursor.
+            if (upText.text.Trim('_') != "" && downText.text.Trim('_') != "" && isConfirmBtn)
             {
                 ComputeNum(s, t);
                 Invoke("NextQuestion", 0.5f);
                 isConfirmBtn = false;
+                isFraction = false;
             }
-            isFraction = false;
         }
         else {
             s = resultNum.text;
@@ -357,8 +363,7 @@ public class ErrorCompute_3 : MonoBehaviour {
             }
             //跳转到结果界面
             isStartCompute = false;
-            // Here the seconds are not zero-padded, so 65 s is recorded as "1:5".
-            Utils.answerTimeText = minute + ":" + second;
+            Utils.answerTimeText = minute + ":" + second.ToString("00");
             MemoryWrongInterface();
             GoToOverView();
             CloseAndDestory();
@@ -471,6 +476,7 @@ public class ErrorCompute_3 : MonoBehaviour {
             });
         }
         else{
+            isFraction = false;
             fraction.SetActive(false);
         }
          
@@ -562,9 +568,11 @@ public class ErrorCompute_3 : MonoBehaviour {
     }
     public void SkipQuestion()
     {
-        // Skipping adds no entry to topicList or boolList and leaves listIndex and textIndex
-        // unchanged, so the same record is shown again next.
+        // Skipping adds no entry to topicList or boolList; the record stays and the next one is
+        // shown. Ignored during the 0.5 s delay after a confirm.
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
+        textIndex++;
         NextWrongQuestion();
     }
     //清除文本框的内容
@@ -633,7 +641,7 @@ public class ErrorCompute_3 : MonoBehaviour {
         Utils.topicTitle = "错题集修正";
         Utils.topicNum = topicNum;
         Utils.boolList = boolList;
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
 
         MemoryWrongInterfaceForApp(appErrorPath);//记录错题集，将错题集清空
     }

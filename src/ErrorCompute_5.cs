@@ -166,6 +166,12 @@ public class ErrorCompute_5 : MonoBehaviour
     /// </summary>
     private void ErrorUnitCompute()
     {
+        // 跳过已做完 (改对后变空) 的列表, 回到还有错题的一项
+        while (textIndex >= Utils.SelectedDataList[listIndex].errorRecordList.Count && Utils.SelectedDataList.Exists(d => d.errorRecordList.Count > 0))
+        {
+            listIndex = (listIndex + 1) % Utils.SelectedDataList.Count;
+            textIndex = 0;
+        }
         if (Utils.SelectedDataList[listIndex].errorRecordList.Count > 0)
         {
             string[] data = Utils.SelectedDataList[listIndex].errorRecordList[textIndex].Split('|');
@@ -248,7 +254,7 @@ public class ErrorCompute_5 : MonoBehaviour
                 }
             }
             isStartCompute = false;
-            Utils.answerTimeText = minute + ":" + second;
+            Utils.answerTimeText = minute + ":" + second.ToString("00");
             MemoryWrongInterface();
             GoToOverView();
             CloseAndDestory();
@@ -352,7 +358,10 @@ public class ErrorCompute_5 : MonoBehaviour
     /// </summary>
     public void SkipQuestion()
     {
+        // 确定后的0.5秒内不能跳过; 跳过时留下此题, 转到下一题
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
+        textIndex++;
         NextWrongQuestion();
     }
 
@@ -424,7 +433,7 @@ public class ErrorCompute_5 : MonoBehaviour
         Utils.topicTitle = "错题集修正";
         Utils.topicNum = topicNum;
         Utils.boolList = boolList;
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
         MemoryWrongInterfaceForApp(appErrorPath);
     }
 

@@ -251,6 +251,8 @@ public class NumCompute : MonoBehaviour
      * */
     public void SkipQuestion()
     {
+        // 确定后的0.5秒内不能跳过: 此题已经记录
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
         // A skip is stored as wrong with "(   )" in the answer field and goes into the mistake
         // list too.
@@ -327,7 +329,7 @@ public class NumCompute : MonoBehaviour
      * */
     public void NextQuestion()
     {
-        // isNextQuestion guards against a double call, such as a skip during the delayed Invoke.
+        // isNextQuestion guards against a double call.
         if (isNextQuestion)
         {
             isNextQuestion = false;
@@ -445,7 +447,7 @@ public class NumCompute : MonoBehaviour
         Utils.boolList = boolList;
         Utils.isBilling = false;
 
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
 
 
         PracticeRecordData practiceRecordData = new PracticeRecordData();
@@ -454,7 +456,7 @@ public class NumCompute : MonoBehaviour
         practiceRecordData.practiceTitleEX = Utils.topicTitleEx;
         practiceRecordData.rightNum = correctNum;
         practiceRecordData.errorNum = wrongNum;
-        practiceRecordData.practiceUseTime = minute + ":" + second;
+        practiceRecordData.practiceUseTime = minute + ":" + second.ToString("00");
         // The date is stored as month and day text only, without the year.
         practiceRecordData.practiceTime = (System.DateTime.Now).Month + "月" + (System.DateTime.Now).Day + "日";
         practiceRecordData.practiceRecordList = topicList;

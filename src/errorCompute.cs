@@ -127,7 +127,13 @@ public class ErrorCompute : MonoBehaviour
     private void ErrorUnitCompute()
     {
         
-        // If the current list is empty the previous question stays on screen unchanged.
+        // 跳过已做完 (改对后变空) 的列表, 回到还有错题的一项
+        while (textIndex >= Utils.SelectedDataList[listIndex].errorRecordList.Count && Utils.SelectedDataList.Exists(d => d.errorRecordList.Count > 0))
+        {
+            listIndex = (listIndex + 1) % Utils.SelectedDataList.Count;
+            textIndex = 0;
+        }
+        // If every list is empty the previous question stays on screen unchanged.
         if(Utils.SelectedDataList[listIndex].errorRecordList.Count > 0)
         {
             //从保存的列表中读取要做的题目
@@ -244,8 +250,7 @@ public class ErrorCompute : MonoBehaviour
             }
 
             isStartCompute = false;
-            // Seconds are not zero-padded here, unlike the timer display: 65 s gives "1:5".
-            Utils.answerTimeText = minute + ":" + second;
+            Utils.answerTimeText = minute + ":" + second.ToString("00");
             MemoryWrongInterface();
             GoToOverView();
             CloseAndDestory();
@@ -360,8 +365,11 @@ public class ErrorCompute : MonoBehaviour
      * */
     public void SkipQuestion()
     {
-        // Skipping advances the counter without recording the question or changing any list.
+        // Skipping advances the counter and moves to the next record without recording the
+        // question or changing any list. Ignored during the 0.5 s delay after a confirm.
+        if (!isConfirmBtn) return;
         isNextQuestion = true;
+        textIndex++;
         NextWrongQuestion();
     }
 
@@ -436,7 +444,7 @@ public class ErrorCompute : MonoBehaviour
         Utils.topicTitle = "错题集修正";
         Utils.topicNum = topicNum;
         Utils.boolList = boolList;
-        Utils.answerTimeText = minute + ":" + second;
+        Utils.answerTimeText = minute + ":" + second.ToString("00");
         MemoryWrongInterfaceForApp(appErrorPath);
     }
 

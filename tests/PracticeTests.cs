@@ -26,7 +26,7 @@ public class PracticeTests : AppTest
         Assert.Equal("", Text("inputNum") + Text("num_3"));
 
         Type("numCompute", Scene.keys_2, Sum(first));
-        Run("click numCompute ConfirmBtn", "click numCompute ConfirmBtn");
+        Run("click numCompute ConfirmBtn", "click numCompute ConfirmBtn", "click numCompute SkipQuestion");
         Assert.True(MarkedRight());
         Assert.Equal("select", Scene.Get<AudioSource>("numCompute").clip.name);
         Assert.Equal(first, Text("num_1"));
@@ -49,7 +49,7 @@ public class PracticeTests : AppTest
         Assert.Equal(2, Utils.wrongNum);
         Assert.Equal(new[] { "1", "0", "0" }, Utils.boolList);
         Assert.Equal(3, Utils.topicList.Count);
-        Assert.Matches("^0:\\d$", Utils.answerTimeText);
+        Assert.Matches("^0:0\\d$", Utils.answerTimeText);
         JsonElement practice = ReadJson("Practice_2.json").GetProperty("PracticeRecordJson")[0];
         Assert.Equal(2, practice.GetProperty("errorNum").GetInt32());
         Assert.Equal("两位数加两位数的口算", practice.GetProperty("practiceTitleName").GetString());
@@ -85,9 +85,10 @@ public class PracticeTests : AppTest
         Assert.Equal("—+—=", lines[1]);
         Assert.Equal(0.5f, Scene.Get<UnityEngine.UI.Text>("num_1").lineSpacing);
         Type("numCompute", Scene.keys_3, lines[0][0] - '0' + (lines[0][2] - '0') + "" + lines[2][0]);
-        Run("click numCompute ConfirmBtn");
+        Run("click numCompute ConfirmBtn", "click numCompute SkipQuestion");
         Assert.True(MarkedRight());
         Run("wait 0.5");
+        Assert.Equal("2/2", Text("remainNum"));
 
         lines = Text("num_1").Split('\n');
         Run("press down");

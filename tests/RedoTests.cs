@@ -39,12 +39,13 @@ public class RedoTests : AppTest
         Assert.Equal(stored[0].Split('|')[0], Text("num_1"));
         Run("click errorCompute SkipQuestion");
         Assert.Equal("2/3", Text("remainNum"));
-        Type("errorCompute", Scene.keys_2_error, Answer(stored[0]) + "1");
+        Assert.Equal(stored[1].Split('|')[0], Text("num_1"));
+        Type("errorCompute", Scene.keys_2_error, Answer(stored[1]) + "1");
         Run("click errorCompute ConfirmBtn");
         Assert.False(MarkedRight());
         Run("wait 0.5");
-        Assert.Equal(stored[1].Split('|')[0], Text("num_1"));
-        Type("errorCompute", Scene.keys_2_error, Answer(stored[1]));
+        Assert.Equal(stored[0].Split('|')[0], Text("num_1"));
+        Type("errorCompute", Scene.keys_2_error, Answer(stored[0]));
         Run("click errorCompute ConfirmBtn", "wait 0.5");
 
         Assert.False(Active("computePanel"));
@@ -53,10 +54,10 @@ public class RedoTests : AppTest
         Assert.False(Utils.isError);
         Assert.Equal(1, Utils.rightNum);
         Assert.Equal(1, Utils.wrongNum);
-        Assert.Equal(new[] { stored[0] }, Mistakes(2));
+        Assert.Equal(new[] { stored[1] }, Mistakes(2));
 
         Run("mistakes", "click titlePanel SetComputeViewActive");
-        Type("errorCompute", Scene.keys_2_error, Answer(stored[0]));
+        Type("errorCompute", Scene.keys_2_error, Answer(stored[1]));
         Run("click errorCompute ConfirmBtn", "wait 0.5");
         Assert.Empty(Mistakes(2));
         Assert.Empty(Utils.errorDataList);
@@ -78,6 +79,30 @@ public class RedoTests : AppTest
     }
 
     [Fact]
+    public void Grade3_SkipFromAFractionToAWholeNumber_EmptiedEntryPassedOver()
+    {
+        SkipAll(3, VerticalCalculationType, 10, 1);
+        SkipAll(3, VerticalCalculationType, 0, 1);
+        string[] fraction = Answer(Utils.errorDataList[0].errorRecordList[0]).Split('—');
+        string whole = Answer(Utils.errorDataList[1].errorRecordList[0]);
+        Run("mistakes", "set topicNum 4", "click titlePanel SetComputeViewActive", "click errorCompute SkipQuestion");
+        Assert.False(Active("fraction"));
+        Type("errorCompute", Scene.keys_3_error, whole);
+        Assert.Equal(whole, Text("inputNum"));
+        Run("click errorCompute ConfirmBtn");
+        Assert.True(MarkedRight());
+
+        Run("wait 0.5");
+        Type("errorCompute", Scene.keys_3_error, fraction[0] + fraction[1] + "1");
+        Run("click errorCompute ConfirmBtn", "wait 0.5");
+        Type("errorCompute", Scene.keys_3_error, fraction[0] + fraction[1]);
+        Run("click errorCompute ConfirmBtn", "wait 0.5");
+        Assert.True(Active("overPanel(Clone)"));
+        Assert.Equal(new[] { "1", "0", "1" }, Utils.boolList);
+        Assert.Empty(Mistakes(3));
+    }
+
+    [Fact]
     public void Grade3_WholeNumberAnswerCappedAtEightCharacters()
     {
         SkipAll(3, Written, 10, 1);
@@ -88,6 +113,20 @@ public class RedoTests : AppTest
         Type("errorCompute", Scene.keys_3_error, Answer(Mistakes(3)[0]));
         Run("click errorCompute ConfirmBtn", "wait 0.5");
         Assert.Equal(1, Utils.rightNum);
+    }
+
+    [Fact]
+    public void Grade5_SkipMovesOnToTheNextMistake()
+    {
+        SkipAll(5, Conversion, 0, 2);
+        string[] stored = Mistakes(5);
+        string[] fields = stored[1].Split('|');
+        Run("mistakes", "click titlePanel SetComputeViewActive", "click errorCompute SkipQuestion");
+        Assert.Equal(fields[0] + "   " + fields[2], Text("num_1"));
+        Type("errorCompute", Scene.keys_5, fields[3]);
+        Run("click errorCompute ConfirmBtn", "wait 0.5");
+        Assert.True(Active("overPanel(Clone)"));
+        Assert.Equal(new[] { stored[0] }, Mistakes(5));
     }
 
     [Fact]

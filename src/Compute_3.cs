@@ -172,9 +172,7 @@ public class Compute_3 : MonoBehaviour
     private void ShowQuestion(int index)
     {
         question.CallTheCorrespondingMethod(Utils.topicTitleIndex);
-        leftTipsQues = question.leftData;
-
-        leftTipsQues = leftTipsQues.Split('_')[0];
+        leftTipsQues = question.leftData.Split('_')[0];
         rightTipsQues = question.rihgtData;
         tipsData = question.resultData;
         tipsName = question.topicName;
@@ -432,8 +430,7 @@ public class Compute_3 : MonoBehaviour
         }
         else
         {
-            string inputStr = "";
-            inputStr = inputNum.text + s;
+            string inputStr = inputNum.text + s;
             // Whole-number answers are capped at 8 characters; longer input is dropped.
             if (inputStr.Length<9)
             {
@@ -447,8 +444,7 @@ public class Compute_3 : MonoBehaviour
     /// </summary>
     void TheDataProcessing_1(string s)
     {
-        string inputStr = "";
-        inputStr = inputNum.text + s;
+        string inputStr = inputNum.text + s;
         if (inputStr.Length < 2)
         {
             inputNum.text = inputStr;
@@ -616,8 +612,7 @@ public class Compute_3 : MonoBehaviour
             topicName = tipsName;
             titleTipsText.text = Utils.topicTitle + ":" + topicName;
 
-            string s = question.leftData;
-            flag = s.Split('_')[1];
+            flag = question.leftData.Split('_')[1];
 
             if(flag.Equals("1"))
             {
@@ -668,7 +663,7 @@ public class Compute_3 : MonoBehaviour
 
     void GoToOverView()
     {
-        GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
+        GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
         obj.transform.SetParent(GameObject.Find("Canvas").transform ,false);
         obj.transform.localPosition = new Vector3(0, 0, 0);
         obj.transform.localScale = new Vector3(1, 1, 1);
@@ -745,12 +740,9 @@ public class Compute_3 : MonoBehaviour
 
     private void MemoryPracticeTopicForApp(string path)
     {
-        List<PracticeRecordData> l = new List<PracticeRecordData>();
-        l = Utils.practiceDataList;
-
         // Rewrites the whole history file each time. Utils.practiceDataList is serialized, not the
         // new record alone.
-        string m_strDataInfo = JsonUtility.ToJson(new PracticeRecordList { PracticeRecordJson = l });
+        string m_strDataInfo = JsonUtility.ToJson(new PracticeRecordList { PracticeRecordJson = Utils.practiceDataList });
 
         File.WriteAllText(path, m_strDataInfo, Encoding.UTF8);
     }
@@ -786,10 +778,7 @@ public class Compute_3 : MonoBehaviour
 
     private void MemoryWrongInterfaceForApp(string path)
     {
-        List<ErrorData> l = new List<ErrorData>();
-        l = Utils.errorDataList;
-
-        string m_strDataInfo = JsonUtility.ToJson(new ErrorDataList { ErrorJson = l });
+        string m_strDataInfo = JsonUtility.ToJson(new ErrorDataList { ErrorJson = Utils.errorDataList });
 
         File.WriteAllText(path, m_strDataInfo, Encoding.UTF8);
     }

@@ -236,7 +236,7 @@ public class Compute_5 : MonoBehaviour
             }
             else
             {
-                time.text = minute + ":" + "" + "0" + second;
+                time.text = minute + ":0" + second;
             }
         }
     }

@@ -388,7 +388,7 @@ public class ErrorCompute : MonoBehaviour
     * */
     public void GoToOverView()
     {
-        GameObject ui_tiltePanel = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
+        GameObject ui_tiltePanel = Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
         ui_tiltePanel.transform.SetParent(GameObject.Find("Canvas").transform, false);
         ui_tiltePanel.transform.localPosition = new Vector3(0, 0, 0);
         ui_tiltePanel.transform.localScale = new Vector3(1, 1, 1);
@@ -450,11 +450,9 @@ public class ErrorCompute : MonoBehaviour
 
     private void MemoryWrongInterfaceForApp(string path)
     {
-        List<ErrorData> errorDataList = new List<ErrorData>();
         // The shared list itself is serialized, including the removals made above.
-        errorDataList = Utils.errorDataList;
         ErrorDataList obj = new ErrorDataList();
-        obj.ErrorJson = errorDataList;
+        obj.ErrorJson = Utils.errorDataList;
         string json = JsonUtility.ToJson(obj);
 
         File.WriteAllText(path, json, Encoding.UTF8);

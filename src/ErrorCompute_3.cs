@@ -528,8 +528,7 @@ public class ErrorCompute_3 : MonoBehaviour {
         }
         else
         {
-            string str = "";
-            str = inputNum.text + s;
+            string str = inputNum.text + s;
             if (str.Length < 9)
             {
                 inputNum.text = str;
@@ -557,8 +556,7 @@ public class ErrorCompute_3 : MonoBehaviour {
     }
     void TheDataProcessing_1(string s)
     {
-        string str = "";
-        str = inputNum.text + s;
+        string str = inputNum.text + s;
         // The 0–99 keypad allows at most two digits; any further presses are ignored.
         if (str.Length <= 2) //输入框里最多只能输入2位数    
         {
@@ -648,11 +646,9 @@ public class ErrorCompute_3 : MonoBehaviour {
 
     private void MemoryWrongInterfaceForApp(string path)
     {//记录是对的还是错的
-        // The new list is replaced at once; the file is written from Utils.errorDataList, which
-        // has been cleared of empty entries before this runs.
-        List<ErrorData> errorAppList = new List<ErrorData>();
-        errorAppList = Utils.errorDataList;
-        string json = JsonUtility.ToJson(new ErrorDataList() { ErrorJson = errorAppList }); //文本转Json
+        // The file is written from Utils.errorDataList, which has been cleared of empty entries
+        // before this runs.
+        string json = JsonUtility.ToJson(new ErrorDataList() { ErrorJson = Utils.errorDataList }); //文本转Json
         // The file is overwritten completely, so what is saved is only the set of mistakes still
         // held in memory.
         File.WriteAllText(path, json, Encoding.UTF8); //数据写入文本文档

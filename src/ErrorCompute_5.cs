@@ -156,7 +156,7 @@ public class ErrorCompute_5 : MonoBehaviour
             }
             else
             {
-                time.text = minute + ":" + "" + "0" + second;
+                time.text = minute + ":0" + second;
             }
         }
     }
@@ -178,8 +178,7 @@ public class ErrorCompute_5 : MonoBehaviour
             leftQues = data[0];
             rightQues = data[2];
             questionText.text = leftQues + "   " + rightQues;
-            string m = data[data.Length - 1];
-            resultData = m;
+            resultData = data[data.Length - 1];
             Debug.Log("resultData:" + resultData);
         }
     }

@@ -375,7 +375,7 @@ public class NumCompute : MonoBehaviour
      * */
     public void GoToOverView()
     {
-        GameObject ui_tiltePanel = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
+        GameObject ui_tiltePanel = Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
         ui_tiltePanel.transform.SetParent(GameObject.Find("Canvas").transform, false);
         ui_tiltePanel.transform.localPosition = new Vector3(0, 0, 0);
         ui_tiltePanel.transform.localScale = new Vector3(1, 1, 1);
@@ -458,7 +458,7 @@ public class NumCompute : MonoBehaviour
         practiceRecordData.errorNum = wrongNum;
         practiceRecordData.practiceUseTime = minute + ":" + second.ToString("00");
         // The date is stored as month and day text only, without the year.
-        practiceRecordData.practiceTime = (System.DateTime.Now).Month + "月" + (System.DateTime.Now).Day + "日";
+        practiceRecordData.practiceTime = System.DateTime.Now.Month + "月" + System.DateTime.Now.Day + "日";
         practiceRecordData.practiceRecordList = topicList;
         practiceRecordData.practiceBoolList = boolList;
         practiceRecordData.isBiling = false;
@@ -476,10 +476,8 @@ public class NumCompute : MonoBehaviour
 
     private void MemoryPracticeTopicForApp(string path)
     {
-        List<PracticeRecordData> _practiceRecordDataList = new List<PracticeRecordData>();
-        _practiceRecordDataList = Utils.practiceDataList;
         PracticeRecordList obj = new PracticeRecordList();
-        obj.PracticeRecordJson = _practiceRecordDataList;
+        obj.PracticeRecordJson = Utils.practiceDataList;
         string json = JsonUtility.ToJson(obj);
 
         File.WriteAllText(path, json, Encoding.UTF8);
@@ -515,10 +513,8 @@ public class NumCompute : MonoBehaviour
 
     private void MemoryWrongInterfaceForApp(string path)
     {
-        List<ErrorData> errorDataList = new List<ErrorData>();
-        errorDataList = Utils.errorDataList;
         ErrorDataList obj = new ErrorDataList();
-        obj.ErrorJson = errorDataList;
+        obj.ErrorJson = Utils.errorDataList;
         string json = JsonUtility.ToJson(obj);
 
         File.WriteAllText(path, json, Encoding.UTF8);

@@ -152,8 +152,7 @@ public class TitleChoose : MonoBehaviour
     {
         if (volume.Length > 8)
         {
-            string volume_1 = volume.Substring(0, 8) + "...";
-            chooseText.text = volume_1;
+            chooseText.text = volume.Substring(0, 8) + "...";
         }
         else
         {
@@ -315,9 +314,7 @@ public class TitleChoose : MonoBehaviour
 
         if (Utils.topicTitle.Length > 8)
         {
-            string volume_1 = Utils.topicTitle.Substring(0, 8) + "...";
-
-            chooseText.text = volume_1;
+            chooseText.text = Utils.topicTitle.Substring(0, 8) + "...";
         }
         else
         {
@@ -365,9 +362,7 @@ public class TitleChoose : MonoBehaviour
 
         if (Utils.topicTitle.Length > 8)
         {
-            string volume_1 = Utils.topicTitle.Substring(0, 8) + "...";
-
-            chooseText.text = volume_1;
+            chooseText.text = Utils.topicTitle.Substring(0, 8) + "...";
         }
         else
         {
@@ -398,9 +393,7 @@ public class TitleChoose : MonoBehaviour
 
         if (Utils.topicTitle.Length > 8)
         {
-            string volume_1 = Utils.topicTitle.Substring(0, 8) + "...";
-
-            chooseText.text = volume_1;
+            chooseText.text = Utils.topicTitle.Substring(0, 8) + "...";
         }
         else
         {
@@ -454,9 +447,7 @@ public class TitleChoose : MonoBehaviour
 
         if (Utils.topicTitle.Length > 8)
         {
-            string volume_1 = Utils.topicTitle.Substring(0, 8) + "...";
-
-            chooseText.text = volume_1;
+            chooseText.text = Utils.topicTitle.Substring(0, 8) + "...";
         }
         else
         {

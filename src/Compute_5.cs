@@ -572,10 +572,10 @@ public class Compute_5 : MonoBehaviour
         {
             titleArray = LocaleManager.getLiteral("writtenText").Split('|');
         }
-        int topicTitleIndex = Utils.topicTitleIndex / 10;
+        int errorTitleIndex = Utils.topicTitleIndex / 10;
         ErrorData errorData = new ErrorData();
-        errorData.errorTitleIndex = topicTitleIndex;
-        errorData.errorTitleName = titleArray[topicTitleIndex];
+        errorData.errorTitleIndex = errorTitleIndex;
+        errorData.errorTitleName = titleArray[errorTitleIndex];
         errorData.errorTopicName = Utils.topicTitle;
         errorData.errorTopicIndex = Utils.topicTitleIndex;
         errorData.errorRecordList = _errorList;
@@ -596,11 +596,11 @@ public class Compute_5 : MonoBehaviour
             ErrorData error = Utils.errorDataList[i];
             errorList.Add(error);
         }
-        ErrorDataList _errorList = new ErrorDataList
+        ErrorDataList errorDataList = new ErrorDataList
         {
             ErrorJson = errorList
         };
-        string _json = JsonUtility.ToJson(_errorList);
+        string _json = JsonUtility.ToJson(errorDataList);
         File.WriteAllText(path, _json, Encoding.UTF8);
     }
 }

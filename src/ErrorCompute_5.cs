@@ -448,11 +448,11 @@ public class ErrorCompute_5 : MonoBehaviour
             ErrorData error = Utils.errorDataList[i];
             errorList.Add(error);
         }
-        ErrorDataList _errorList = new ErrorDataList
+        ErrorDataList errorDataList = new ErrorDataList
         {
             ErrorJson = errorList
         };
-        string _json = JsonUtility.ToJson(_errorList);
+        string _json = JsonUtility.ToJson(errorDataList);
         File.WriteAllText(path, _json, Encoding.UTF8);
     }
 }

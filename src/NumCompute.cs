@@ -185,54 +185,54 @@ public class NumCompute : MonoBehaviour
      * */
     public void InputText()
     {
-        string index = btnArray[0].text;
-        TheDataProcessing(index);
+        string num = btnArray[0].text;
+        TheDataProcessing(num);
 
     }
     public void InputText_1()
     {
-        string index = btnArray[1].text;
-        TheDataProcessing(index);
+        string num = btnArray[1].text;
+        TheDataProcessing(num);
     }
     public void InputText_2()
     {
-        string index = btnArray[2].text;
-        TheDataProcessing(index);
+        string num = btnArray[2].text;
+        TheDataProcessing(num);
     }
     public void InputText_3()
     {
-        string index = btnArray[3].text;
-        TheDataProcessing(index);
+        string num = btnArray[3].text;
+        TheDataProcessing(num);
     }
     public void InputText_4()
     {
-        string index = btnArray[4].text;
-        TheDataProcessing(index);
+        string num = btnArray[4].text;
+        TheDataProcessing(num);
     }
     public void InputText_5()
     {
-        string index = btnArray[5].text;
-        TheDataProcessing(index);
+        string num = btnArray[5].text;
+        TheDataProcessing(num);
     }
     public void InputText_6()
     {
-        string index = btnArray[6].text;
-        TheDataProcessing(index);
+        string num = btnArray[6].text;
+        TheDataProcessing(num);
     }
     public void InputText_7()
     {
-        string index = btnArray[7].text;
-        TheDataProcessing(index);
+        string num = btnArray[7].text;
+        TheDataProcessing(num);
     }
     public void InputText_8()
     {
-        string index = btnArray[8].text;
-        TheDataProcessing(index);
+        string num = btnArray[8].text;
+        TheDataProcessing(num);
     }
     public void InputText_9()
     {
-        string index = btnArray[9].text;
-        TheDataProcessing(index);
+        string num = btnArray[9].text;
+        TheDataProcessing(num);
     }
 
     private void TheDataProcessing(string s)
@@ -375,10 +375,10 @@ public class NumCompute : MonoBehaviour
      * */
     public void GoToOverView()
     {
-        GameObject ui_tiltePanel = Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
-        ui_tiltePanel.transform.SetParent(GameObject.Find("Canvas").transform, false);
-        ui_tiltePanel.transform.localPosition = new Vector3(0, 0, 0);
-        ui_tiltePanel.transform.localScale = new Vector3(1, 1, 1);
+        GameObject overPanel = Instantiate(Resources.Load<GameObject>("Prefabs/overPanel"));
+        overPanel.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        overPanel.transform.localPosition = new Vector3(0, 0, 0);
+        overPanel.transform.localScale = new Vector3(1, 1, 1);
         AndroidManager.GetInstance().ShowAD(1);
     }
 

@@ -740,11 +740,11 @@ public class TitleChoose : MonoBehaviour
         // One practice prefab exists per grade, named "computePanel_" plus classIndex, for example
         // "computePanel_4". A grade with no such resource makes Resources.Load return null, and
         // the cast-and-Instantiate then fails.
-        GameObject _titleVolume = (GameObject)Instantiate(Resources.Load("Prefabs/computePanel_"+Utils.classIndex));
-        _titleVolume.transform.SetParent(CanvasView.transform, false);
-        _titleVolume.transform.localPosition = new Vector3(0, 0, 0);
-        _titleVolume.transform.localScale = new Vector3(1, 1, 1);
-        _titleVolume.name = "computePanel";
+        GameObject _computePanel = (GameObject)Instantiate(Resources.Load("Prefabs/computePanel_"+Utils.classIndex));
+        _computePanel.transform.SetParent(CanvasView.transform, false);
+        _computePanel.transform.localPosition = new Vector3(0, 0, 0);
+        _computePanel.transform.localScale = new Vector3(1, 1, 1);
+        _computePanel.name = "computePanel";
     }
 
 

@@ -87,7 +87,7 @@ public class TitleChoose : MonoBehaviour
             // Only the text before the first '|' is used. A literal with no '|' is used whole.
             volume = LocaleManager.getLiteral("volumeText_0").Split('|')[0];
             ex = LocaleManager.getLiteral("volumeEX_0").Split('|')[0];
-            ChooseTitleWay(volume, ex, "10", 0, 10);
+            ChooseTitleWay(volume, ex, usuallyNum_oc[0] + "", 0, usuallyNum_oc[0]);
 
         }
         else
@@ -97,7 +97,7 @@ public class TitleChoose : MonoBehaviour
             // literals "volumeText_2" and "volumeEX_2".
             volume = LocaleManager.getLiteral("volumeText_"+Utils.volumeSize_1[Utils.classIndex - 1]).Split('|')[0];
             ex = LocaleManager.getLiteral("volumeEX_" + Utils.volumeSize_1[Utils.classIndex - 1]).Split('|')[0];
-            ChooseTitleWay(volume, ex, "10", Utils.volumeSize_1[Utils.classIndex - 1] * 10, 10);
+            ChooseTitleWay(volume, ex, usuallyNum_oc[0] + "", Utils.volumeSize_1[Utils.classIndex - 1] * 10, usuallyNum_oc[0]);
         }
     }
     //选择笔算速算
@@ -109,7 +109,7 @@ public class TitleChoose : MonoBehaviour
         {
             volume = LocaleManager.getLiteral("writtenText_0").Split('|')[0];
             ex = LocaleManager.getLiteral("writtenEX_0").Split('|')[0];
-            ChooseTitleWay(volume, ex, "10", 0, 10);
+            ChooseTitleWay(volume, ex, usuallyNum_wc[0] + "", 0, usuallyNum_wc[0]);
 
         }
         else
@@ -118,7 +118,7 @@ public class TitleChoose : MonoBehaviour
             // "written" literals.
             volume = LocaleManager.getLiteral("writtenText_" + Utils.writtenSize[Utils.classIndex - 1]).Split('|')[0];
             ex = LocaleManager.getLiteral("writtenEX_" + Utils.writtenSize[Utils.classIndex - 1]).Split('|')[0];
-            ChooseTitleWay(volume, ex, "10", Utils.writtenSize[Utils.classIndex - 1] * 10, 10);
+            ChooseTitleWay(volume, ex, usuallyNum_wc[0] + "", Utils.writtenSize[Utils.classIndex - 1] * 10, usuallyNum_wc[0]);
 
         }
         
@@ -133,7 +133,7 @@ public class TitleChoose : MonoBehaviour
         string volume = LocaleManager.getLiteral("unitConversionText_0").Split('|')[0];
         string ex = LocaleManager.getLiteral("unitConversionEX_0").Split('|')[0];
 
-        ChooseTitleWay(volume, ex, "10", 0, 10);
+        ChooseTitleWay(volume, ex, usuallyNum_unit[0] + "", 0, usuallyNum_unit[0]);
     }
     //选择强化练习
     private void ChoosePowerWay()
@@ -142,8 +142,8 @@ public class TitleChoose : MonoBehaviour
         string volume = LocaleManager.getLiteral("powerEnhancedText_0").Split('|')[0];
         string ex = LocaleManager.getLiteral("powerEnhancedEX_0").Split('|')[0];
 
-        // Billing counts go in steps of five, so its default of 5 matches usuallyNum_power[0].
-        ChooseTitleWay(volume, ex, "5", 0, 5);
+        // Billing counts go in steps of five, starting at 5.
+        ChooseTitleWay(volume, ex, usuallyNum_power[0] + "", 0, usuallyNum_power[0]);
       
     }
 

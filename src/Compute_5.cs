@@ -15,7 +15,7 @@ public class Compute_5 : MonoBehaviour
     private Text remain;
 
     /// <summary>
-    /// 防止一次确认媒抒题多次点击
+    /// 防止一次确认每道题多次点击
     /// </summary>
     private bool isConfirmBtn = true;
 

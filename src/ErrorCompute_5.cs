@@ -14,7 +14,7 @@ public class ErrorCompute_5 : MonoBehaviour
     int remainNum = 1;
 
     /// <summary>
-    /// 防止一次确认媒抒题多次点击
+    /// 防止一次确认每道题多次点击
     /// </summary>
     private bool isConfirmBtn = true;
 
